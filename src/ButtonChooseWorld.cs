@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class ButtonChooseWorld : MonoBehaviour
+{
+	public virtual void World(string worldNumber)
+	{
+		// Sets the world only; the menu change comes from the Button on the same object.
+		StaticVariables.currentWorld = int.Parse(worldNumber);
+	}
+
+	public virtual void Main()
+	{
+	}
+
+}

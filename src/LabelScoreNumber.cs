@@ -1,0 +1,27 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[Serializable]
+public class LabelScoreNumber : UnityEngine.MonoBehaviour
+{
+    /// <summary>
+    /// startLength is the size of the leading digit group. For "98765", it is 2, so a space goes at
+    /// i=2, giving "98 765".
+    /// </summary>
+    public virtual void OnEnable()
+    {
+        string scoreStr = GameManager.instance.score.ToString();
+        string numberString = string.Empty;
+
+        int startLength = Extensions.get_length(scoreStr) % 3;
+        for (int i = 0; i < Extensions.get_length(scoreStr); i++)
+        {
+            if ((i > 0) && (i - startLength) % 3 == 0) numberString = RuntimeServices.op_Addition(numberString, " ");
+
+            numberString = RuntimeServices.op_Addition(numberString, scoreStr[i]);
+        }
+
+        GetComponent<UnityEngine.GUIText>().text = numberString;
+    }
+}
