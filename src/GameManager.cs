@@ -534,7 +534,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// The level after the last one in a world is level 1 of the next world. The stored counter is
-    /// read from the key without the guest suffix and written to the key with the suffix.
+    /// read from and written to the key with the guest suffix; the online copy's key has none.
     /// </summary>
     public virtual IEnumerator UnlockNextLevel()
     {
@@ -552,7 +552,7 @@ public class GameManager : MonoBehaviour
         string key = string.Empty;
         key = RuntimeServices.op_Addition(key, worldNumber);
         key = RuntimeServices.op_Addition(key, "_openLevels");
-        int openLevels = PlayerPrefs.GetInt(key, 1);
+        int openLevels = PlayerPrefs.GetInt(RuntimeServices.op_Addition(key, StaticVariables.GuestSuffix()), 1);
         // finishedLevels goes up only when this win opens a level that was not open before.
         // Replaying a level does not count it again.
         if (openLevels < levelToOpen)

@@ -14,7 +14,7 @@ public class IDNET_MenuHelper : MonoBehaviour
 
     /// <summary>
     /// A score is posted only for a logged-in user on the online slot. Otherwise any session is
-    /// logged out and the login window opens.
+    /// logged out and the login window opens, and MenuEnd posts the score after the login.
     /// </summary>
     public virtual void SubmitScore()
     {
@@ -26,6 +26,7 @@ public class IDNET_MenuHelper : MonoBehaviour
         else
         {
             if (Idnet.User.LoggedIn()) IDNETManager.instance.LogoutExampleCode();
+            IDNETManager.instance.submitScoreAfterLogin = true;
             IDNETManager.instance.LoginRegisterExampleCode();
         }
     }
