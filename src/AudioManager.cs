@@ -64,8 +64,8 @@ public class AudioManager : MonoBehaviour {
 		// Load online save state once logged in
 		if (Idnet.User.LoggedIn() && instance.onlineSlot != 1) {
 			if (GameManager.instance && instance.onlineSlot != 1) {
-				StartCoroutine(GameManager.instance.LoadPrefs(true));
 				instance.onlineSlot = 1;
+				StartCoroutine(GameManager.instance.LoadPrefs(true));
 				GameManager.instance.AchHelper();
 				GameManager.instance.SavePrefs();
 			}

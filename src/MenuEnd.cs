@@ -97,8 +97,8 @@ public class MenuEnd : MonoBehaviour {
 		if(Idnet.User.LoggedIn() && IDNETManager.instance.scorePosted==-1 && IDNETManager.instance.submitScoreAfterLogin)
 		{
 			if(AudioManager.instance.onlineSlot!=1) {
-						StartCoroutine(GameManager.instance.LoadPrefs(true));
 				AudioManager.instance.onlineSlot = 1;
+						StartCoroutine(GameManager.instance.LoadPrefs(true));
 				GameManager.instance.AchHelper();
 				GameManager.instance.SavePrefs();
 			}
