@@ -16,9 +16,8 @@ public static class Player
     public static void Click(GameObject target)
     {
         GUITexture texture = target.GetComponent<GUITexture>();
-        Vector3 at = texture != null
-            ? new Vector3(texture.GetScreenRect().x + texture.GetScreenRect().width / 2, texture.GetScreenRect().y + texture.GetScreenRect().height / 2, 0)
-            : new Vector3(target.transform.position.x * Screen.width, target.transform.position.y * Screen.height, 0);
+        Rect rect = texture != null ? texture.GetScreenRect() : new Rect(target.transform.position.x * Screen.width, target.transform.position.y * Screen.height, 0, 0);
+        Vector3 at = new Vector3(rect.x + rect.width / 2, rect.y + rect.height / 2, 0);
         Input.SetMouse(at, true);
         Host.Frame();
         Input.SetMouse(at, false);
