@@ -40,6 +40,9 @@ public static class Program
     {
         string level = args.Length > 0 ? args[0] : "1-1";
         string[] parts = level.Split('-');
+        int world, number;
+        if (parts.Length != 2 || !int.TryParse(parts[0], out world) || !int.TryParse(parts[1], out number))
+            return NoLevel(level);
         UnityEngine.Random.InitState(1);
         Host.layout = Scenes.Lay;
         Host.Load(Scenes.First);
@@ -49,25 +52,31 @@ public static class Program
         Console.WriteLine("Menu: Play, Guest, World " + parts[0] + ", Level " + parts[1]);
         Player.Click(Scenes.Get("MenuMain/ButtonPlay"));
         Player.Click(Scenes.Get("MenuLoginOrGuest/ButtonGuest"));
-        int world = int.Parse(parts[0]);
+        GameObject worldButton;
+        if (!Scenes.named.TryGetValue((world > 4 ? "MenuChooseWorld5_8" : "MenuChooseWorld1_4") + "/ButtonWorld" + world, out worldButton))
+            return NoLevel(level);
         if (world > 4) Player.Click(Scenes.Get("MenuChooseWorld1_4/ButtonNext"));
-        Player.Click(Scenes.Get((world > 4 ? "MenuChooseWorld5_8" : "MenuChooseWorld1_4") + "/ButtonWorld" + world));
+        Player.Click(worldButton);
         Console.WriteLine("World " + world + ": " + Scenes.Get<GUIText>("MenuChooseLevel/LabelWorldName").text);
-        GameObject levelButton = Scenes.Get("MenuChooseLevel/ButtonLevel" + parts[1]);
-        if (levelButton.active)
-            Player.Click(levelButton);
-        else
+        if (number < 1 || number > StaticVariables.levelsPerWorld[world - 1])
+            return NoLevel(level);
+        GameObject levelButton = Scenes.Get("MenuChooseLevel/ButtonLevel" + number);
+        if (!levelButton.active)
         {
-            Console.WriteLine("Level " + level + " is locked; sending its button's message");
-            levelButton.SendMessage("LoadLevel", parts[1]);
-        }
-        Host.Frame();
-        if (Application.loadedLevelName != level)
-        {
-            Console.WriteLine("No level " + level);
+            Console.WriteLine("Level " + level + " is locked");
             return 1;
         }
+        Player.Click(levelButton);
+        Host.Frame();
+        if (Application.loadedLevelName != level)
+            return NoLevel(level);
         return Play() ? 0 : 1;
+    }
+
+    static int NoLevel(string level)
+    {
+        Console.WriteLine("No level " + level);
+        return 1;
     }
 
     /// <summary>Runs the level until the after-game menu opens: in real time with the keys from an

@@ -126,9 +126,11 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { SendMessage(methodName, Host.NoArgument); }
 
-        /// <summary>Calls the method on every behaviour of this object that has it.</summary>
+        /// <summary>Calls the method on every behaviour of this object that has it; an inactive
+        /// object gets no message.</summary>
         public void SendMessage(string methodName, object value)
         {
+            if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour b) Host.Call(b, methodName, value == Host.NoArgument ? null : new[] { value }, true);
         }
