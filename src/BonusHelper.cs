@@ -261,12 +261,18 @@ public class BonusHelper
 		}
 		else
 		{
+			// The bonus was running if it expires here, as Service zeroes its timer first, or if
+			// another ball bonus ends it with its timer still going.
+			bool speedBallRunning = this.bonusType == BONUSES.SPEED_BALL || GameManager.instance.bonuses[3].timer >= 0.1f;
 			GameManager.instance.bonuses[3].timer = 0;
 			GameManager.instance.balls[ballIndex].ballComponent.HideAllChildren();
 			GameManager.instance.balls[ballIndex].ballComponent.normalBallMesh.GetComponent<Renderer>().enabled = true;
 			// After the bonus the ball speed is the midpoint of start and max speed, not the speed
-			// it had before.
-			GameManager.instance.balls[ballIndex].ballComponent.ballSpeed = (GameManager.instance.ballStartSpeed + GameManager.instance.ballMaxSpeed) * 0.5f;
+			// it had before; a ball that had no speed bonus keeps its speed.
+			if (speedBallRunning)
+			{
+				GameManager.instance.balls[ballIndex].ballComponent.ballSpeed = (GameManager.instance.ballStartSpeed + GameManager.instance.ballMaxSpeed) * 0.5f;
+			}
 			GameManager.instance.balls[ballIndex].ballComponent.normalEmitter.emit = true;
 		}
 	}
@@ -282,9 +288,13 @@ public class BonusHelper
 		}
 		else
 		{
-			// Turning ship size off does not reset the timer; it jumps to the shrink phase so
-			// Service scales the ship back down over 1.5 seconds.
-			GameManager.instance.bonuses[4].timer = this.duration - 1.5f;
+			// Turning ship size off while it runs does not reset the timer; it jumps to the shrink
+			// phase so Service scales the ship back down over 1.5 seconds. On expiry Service has
+			// already set the timer to 0, and it stays there.
+			if (GameManager.instance.bonuses[4].timer >= 0.1f)
+			{
+				GameManager.instance.bonuses[4].timer = GameManager.instance.bonuses[4].duration - 1.5f;
+			}
 			GameManager.instance.insideParticleEmitter.minSize = 0.5f;
 			GameManager.instance.insideParticleEmitter.maxSize = 1f;
 		}

@@ -154,8 +154,8 @@ public class Button : MonoBehaviour
 				this.cacheGuiTextureTransform.localScale = this.newMouseOverScale;
 			}
 		}
-		// Small buttons pass this check every frame, not only on the frame the mouse goes down.
-		if (Input.GetMouseButtonDown(0) || (this.smallButton && !Input.GetMouseButtonDown(0)))
+		// Small buttons pass this check on every held frame, not only on the frame the mouse goes down.
+		if (Input.GetMouseButtonDown(0) || (this.smallButton && Input.GetMouseButton(0)))
 		{
 			if (this.cacheGuiTexture && this.TextureHitTest(Input.mousePosition))
 			{
@@ -176,7 +176,7 @@ public class Button : MonoBehaviour
 				this.specialButtonTimerStart = 0.01f;
 			}
 		}
-		if ((!this.smallButton && this.pressed) || this.smallButton)
+		if (this.pressed)
 		{
 			// Fires on release, or for special buttons repeatedly while held once the repeat
 			// interval has passed.
@@ -311,8 +311,8 @@ public class Button : MonoBehaviour
 			// each side so their edges do not react.
 			screenRect.x -= this.border;
 			screenRect.y -= this.border;
-			screenRect.width += this.border;
-			screenRect.height += this.border;
+			screenRect.width += this.border * 2;
+			screenRect.height += this.border * 2;
 		}
 		else if (this.useReverseBorder)
 		{

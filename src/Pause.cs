@@ -36,7 +36,10 @@ public class Pause : MonoBehaviour
 		menuToLoad.SetActiveRecursively(true);
 		Time.timeScale = 0f;
 		// Clears the countdown label so it does not remain on screen over the pause menu.
-		GameManager.instance.labelCountdown.text = string.Empty;
+		if ((bool)GameManager.instance)
+		{
+			GameManager.instance.labelCountdown.text = string.Empty;
+		}
 	}
 
 	public virtual void PauseOff()

@@ -13,9 +13,9 @@ void OnCollisionEnter(Collision collision){
 	float x = 0;
 	ContactPoint[] contacts = collision.contacts;
 	int i = 0;
-	// Each contact point runs the whole response, so a collision with two contacts scores, plays
-	// sound and counts the bounce twice.
-	while (i < contacts.Length)
+	// Only the first contact point runs the response, so a collision with two contacts scores,
+	// plays sound and counts the bounce once.
+	if (i < contacts.Length)
 	{
 		ContactPoint point = contacts[i];
 		if (collision.gameObject.name == "Ball")
@@ -61,7 +61,6 @@ void OnCollisionEnter(Collision collision){
 				x *= -1;
 			collision.gameObject.GetComponent<Rigidbody>().velocity = transform.TransformDirection(new Vector3(x,0,1))*30;
 		}
-		i++;
 	}
 }
 }

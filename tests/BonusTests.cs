@@ -41,6 +41,7 @@ public class BonusTests
         GameManager game = RuleTests.Go();
         BallHelper ball = RuleTests.Ball(game);
         Collect(game, BONUSES.FIRE_BALL);
+        Assert.Equal(12, ball.ballComponent.ballSpeed);
         Collect(game, BONUSES.GIANT_BALL);
         Assert.False(Shown(ball.ballComponent.fireBallMesh));
         Assert.Equal(50, ball.rigidbody.mass);

@@ -111,6 +111,24 @@ public class ButtonTests
         Assert.Equal(held + 1, special.GetComponent<Receiver>().got.Count);
     }
 
+    [Fact]
+    public void ASmallButtonActsOnAClickNotOnAHover()
+    {
+        Menu();
+        Button small = Lay<Button>();
+        small.functionToCall = "Hit";
+        small.functionParameterString = "s";
+        small.smallButton = true;
+        Vector3 at = new Vector3(480, 192, 0);
+        Press(at, false);
+        Player.Frames(3);
+        Assert.Empty(small.GetComponent<Receiver>().got);
+        Press(at, true);
+        Press(at, false);
+        Player.Frames(3);
+        Assert.Single(small.GetComponent<Receiver>().got);
+    }
+
     static void Load(MonoBehaviour button, string scene)
     {
         GameObject menu = Scenes.Get("MenuMain");
