@@ -123,7 +123,6 @@ public class Brick : MonoBehaviour
 
 	public virtual void DestroyBrick()
 	{
-		int min = 0;
 		AudioManager.instance.PlaySound(AudioManager.instance.soundHit1);
 		// Disabling the collider first keeps the same brick from being destroyed twice.
 		brickCollider.enabled = false;
@@ -138,7 +137,7 @@ public class Brick : MonoBehaviour
 			int num = 0;
 			while (true)
 			{
-				gameObject = GameManager.instance.bonuses[UnityEngine.Random.Range(min, 7)].@object;
+				gameObject = GameManager.instance.bonuses[UnityEngine.Random.Range(0, (int)BONUSES.SIZE)].@object;
 				if (!gameObject.active)
 				{
 					(gameObject.GetComponent("Bonus") as Bonus).StartBonus(brickTransform.position);

@@ -106,8 +106,8 @@ public class Button : MonoBehaviour
 		}
 		// The border scales with screen width from the 960-pixel base, and offset becomes a
 		// fraction of the 640-pixel base height.
-		this.border *= Screen.width / 960f;
-		this.offset /= 640f;
+		this.border *= Screen.width / StaticVariables.BASE_WIDTH;
+		this.offset /= StaticVariables.BASE_HEIGHT;
 		this.specialButtonTimer = 0;
 	}
 

@@ -407,41 +407,41 @@ public class GameManager : MonoBehaviour
     {
         if (highStars == 3)
         {
-            UnlockAchievement("Perfect", "PERFECT_ACHIEVEMENT_KEY", 2);
+            UnlockAchievement("Perfect", "PERFECT_ACHIEVEMENT_KEY", (int)Achivements.Perfect);
         }
         if (bonusCount == 0)
         {
-            UnlockAchievement("Bad Boy", "BAD_BOY_ACHIEVEMENT_KEY", 4);
+            UnlockAchievement("Bad Boy", "BAD_BOY_ACHIEVEMENT_KEY", (int)Achivements.BadBoy);
         }
         if (bonusCount >= 10)
         {
-            UnlockAchievement("Good Boy", "GOOD_BOY_ACHIEVEMENT_KEY", 8);
+            UnlockAchievement("Good Boy", "GOOD_BOY_ACHIEVEMENT_KEY", (int)Achivements.GoodBoy);
         }
         if (score >= 100000)
         {
-            UnlockAchievement("Storm", "STORM_ACHIEVEMENT_KEY", 16);
+            UnlockAchievement("Storm", "STORM_ACHIEVEMENT_KEY", (int)Achivements.Storm);
         }
         // The level time limits are strict at the edges. Exactly 60 seconds still counts as Nice
         // Time, and Bad Time needs more than 600.
         if (!(timer >= 60f))
         {
-            UnlockAchievement("Nice Time", "NICE_TIME_ACHIEVEMENT_KEY", 32);
+            UnlockAchievement("Nice Time", "NICE_TIME_ACHIEVEMENT_KEY", (int)Achivements.NiceTime);
         }
         if (!(timer <= 600f))
         {
-            UnlockAchievement("Bad Time", "BAD_TIME_ACHIEVEMENT_KEY", 64);
+            UnlockAchievement("Bad Time", "BAD_TIME_ACHIEVEMENT_KEY", (int)Achivements.BadTime);
         }
         if (finishedLevels >= 84)
         {
-            UnlockAchievement("Amazing", "AMAZING_ACHIEVEMENT_KEY", 128);
+            UnlockAchievement("Amazing", "AMAZING_ACHIEVEMENT_KEY", (int)Achivements.Amazing);
         }
         if (!(ballMaxHeight < 35f))
         {
-            UnlockAchievement("Climber", "CLIMBER_ACHIEVEMENT_KEY", 256);
+            UnlockAchievement("Climber", "CLIMBER_ACHIEVEMENT_KEY", (int)Achivements.Climber);
         }
         if (bounceShipCount >= 100)
         {
-            UnlockAchievement("Bounce Master", "BOUNCE_MASTER_ACHIEVEMENT_KEY", 512);
+            UnlockAchievement("Bounce Master", "BOUNCE_MASTER_ACHIEVEMENT_KEY", (int)Achivements.BounceMaster);
         }
     }
 
@@ -562,7 +562,7 @@ public class GameManager : MonoBehaviour
             SavePrefs();
             if (finishedLevels == 1)
             {
-                UnlockAchievement("Freshman", "FRESHMAN_ACHIEVEMENT_KEY", 1);
+                UnlockAchievement("Freshman", "FRESHMAN_ACHIEVEMENT_KEY", (int)Achivements.Freshman);
             }
         }
         PlayerPrefs.Save();
@@ -1059,8 +1059,7 @@ public class GameManager : MonoBehaviour
     private void BonusesService()
     {
         timeCounter2 += Time.deltaTime;
-        // Seven is the number of bonus slots made in PrepareBonuses, one for each BONUSES value.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < (int)BONUSES.SIZE; i++)
         {
             bonuses[i].Service();
             // Bonuses falling more than 4 past the lost distance are hidden, checked about once a
@@ -1078,7 +1077,7 @@ public class GameManager : MonoBehaviour
 
     private void PrepareBonuses()
     {
-        bonuses = new BonusHelper[7];
+        bonuses = new BonusHelper[(int)BONUSES.SIZE];
         CreateBonus(BONUSES.FIRE_BALL, bonusFireBallDuration);
         CreateBonus(BONUSES.GIANT_BALL, bonusGiantBallDuration);
         CreateBonus(BONUSES.TESLA_BALL, bonusTeslaBallDuration);

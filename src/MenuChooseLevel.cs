@@ -29,7 +29,7 @@ public class MenuChooseLevel : MonoBehaviour {
 	}
 	
 	public virtual void  Start (){
-		horizRatio = Screen.width/960.0f;
+		horizRatio = Screen.width/StaticVariables.BASE_WIDTH;
 		// A negative world means no world is chosen, so the grid is left untouched.
 		if (StaticVariables.currentWorld < 0)
 			return;
