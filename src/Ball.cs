@@ -76,19 +76,19 @@ public class Ball : MonoBehaviour
 		// next step.
 		if (!(Mathf.Abs(rigidbodyCache.velocity.z) >= 0.1f) && !(Mathf.Abs(rigidbodyCache.velocity.x) >= 0.1f))
 		{
-			float num = UnityEngine.Random.Range(0f, 1f);
-			if (!(num >= 0.5f))
+			float chance = UnityEngine.Random.Range(0f, 1f);
+			if (!(chance >= 0.5f))
 			{
-				Vector3 vector = rigidbodyCache.velocity;
-				vector.z = 0.1f;
-				rigidbodyCache.velocity = vector;
+				Vector3 velocity = rigidbodyCache.velocity;
+				velocity.z = 0.1f;
+				rigidbodyCache.velocity = velocity;
 			}
-			num = UnityEngine.Random.Range(0f, 1f);
-			if (!(num >= 0.5f))
+			chance = UnityEngine.Random.Range(0f, 1f);
+			if (!(chance >= 0.5f))
 			{
-				Vector3 vector2 = rigidbodyCache.velocity;
-				vector2.x = 0.1f;
-				rigidbodyCache.velocity = vector2;
+				Vector3 velocity = rigidbodyCache.velocity;
+				velocity.x = 0.1f;
+				rigidbodyCache.velocity = velocity;
 			}
 		}
 		if (!(boost <= 0f))
@@ -125,12 +125,12 @@ public class Ball : MonoBehaviour
 		// Scale grows 0.1 per unit of height above 0.5, capped at 5; at 10 units up the scale is
 		// 1.5 and alpha is 0. Alpha is not clamped, so it goes negative higher up and above 1
 		// below the start height.
-		float num = 0.5f + (ballTransform.position.y - startShadowPositionY) * 0.1f;
-		if (!(num <= 5f))
+		float scale = 0.5f + (ballTransform.position.y - startShadowPositionY) * 0.1f;
+		if (!(scale <= 5f))
 		{
-			num = 5f;
+			scale = 5f;
 		}
-		shadowTransform.localScale = new Vector3(num, num, num);
+		shadowTransform.localScale = new Vector3(scale, scale, scale);
 		float a = 1f - (ballTransform.position.y - startShadowPositionY) * 0.1f;
 		Color color = shadowRenderer.material.color;
 		color.a = a;

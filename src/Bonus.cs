@@ -83,9 +83,9 @@ public class Bonus : MonoBehaviour
 	{
 		gameObject.SetActiveRecursively(true);
 		// Gives a random heading around Y, and the pickup travels that way at bonusSpeed.
-		float num = UnityEngine.Random.value * 360f;
+		float heading = UnityEngine.Random.value * 360f;
 		Vector3 eulerAngles = cacheTransform.eulerAngles;
-		eulerAngles.y = num;
+		eulerAngles.y = heading;
 		cacheTransform.eulerAngles = eulerAngles;
 		velocity = cacheTransform.TransformDirection(Vector3.forward) * GameManager.instance.bonusSpeed;
 		cacheRigidbody.velocity = velocity;

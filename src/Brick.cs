@@ -133,18 +133,18 @@ public class Brick : MonoBehaviour
 		// until an inactive one is found; if all are active, none drops.
 		if (UnityEngine.Random.Range(0f, 1f) > 0.66f)
 		{
-			GameObject gameObject = null;
-			int num = 0;
+			GameObject bonusObject = null;
+			int tries = 0;
 			while (true)
 			{
-				gameObject = GameManager.instance.bonuses[UnityEngine.Random.Range(0, (int)BONUSES.SIZE)].@object;
-				if (!gameObject.active)
+				bonusObject = GameManager.instance.bonuses[UnityEngine.Random.Range(0, (int)BONUSES.SIZE)].@object;
+				if (!bonusObject.active)
 				{
-					(gameObject.GetComponent("Bonus") as Bonus).StartBonus(brickTransform.position);
+					(bonusObject.GetComponent("Bonus") as Bonus).StartBonus(brickTransform.position);
 					break;
 				}
-				num++;
-				if (!(!gameObject.active || num >= 20))
+				tries++;
+				if (!(!bonusObject.active || tries >= 20))
 				{
 					continue;
 				}

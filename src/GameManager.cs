@@ -594,32 +594,32 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public virtual void SavePrefs(bool sendOnline)
     {
-        string key1 = RuntimeServices.op_Addition(Application.loadedLevelName, "_highScore");
+        string highScoreKey = RuntimeServices.op_Addition(Application.loadedLevelName, "_highScore");
         string highScoreStr = highScore.ToString();
-        PlayerPrefs.SetString(RuntimeServices.op_Addition(key1, StaticVariables.GuestSuffix()), highScoreStr);
-        string key2 = string.Empty;
-        key2 = RuntimeServices.op_Addition(key2, StaticVariables.currentWorld);
-        key2 = RuntimeServices.op_Addition(key2, "-");
-        key2 = RuntimeServices.op_Addition(key2, StaticVariables.currentLevel);
-        key2 = RuntimeServices.op_Addition(key2, "_stars");
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition(key2, StaticVariables.GuestSuffix()), highStars);
-        string key3 = "_OverallHighScore";
+        PlayerPrefs.SetString(RuntimeServices.op_Addition(highScoreKey, StaticVariables.GuestSuffix()), highScoreStr);
+        string starsKey = string.Empty;
+        starsKey = RuntimeServices.op_Addition(starsKey, StaticVariables.currentWorld);
+        starsKey = RuntimeServices.op_Addition(starsKey, "-");
+        starsKey = RuntimeServices.op_Addition(starsKey, StaticVariables.currentLevel);
+        starsKey = RuntimeServices.op_Addition(starsKey, "_stars");
+        PlayerPrefs.SetInt(RuntimeServices.op_Addition(starsKey, StaticVariables.GuestSuffix()), highStars);
+        string overallHighScoreKey = "_OverallHighScore";
         string overallHighScoreStr = overallHighScore.ToString();
-        PlayerPrefs.SetString(RuntimeServices.op_Addition(key3, StaticVariables.GuestSuffix()), overallHighScoreStr);
-        string key4 = "finishedLevels";
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition(key4, StaticVariables.GuestSuffix()), finishedLevels);
-        string key5 = "achivementsUnlockedBitFlag";
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition(key5, StaticVariables.GuestSuffix()), achivementsUnlockedBitFlag);
+        PlayerPrefs.SetString(RuntimeServices.op_Addition(overallHighScoreKey, StaticVariables.GuestSuffix()), overallHighScoreStr);
+        string finishedLevelsKey = "finishedLevels";
+        PlayerPrefs.SetInt(RuntimeServices.op_Addition(finishedLevelsKey, StaticVariables.GuestSuffix()), finishedLevels);
+        string achievementsKey = "achivementsUnlockedBitFlag";
+        PlayerPrefs.SetInt(RuntimeServices.op_Addition(achievementsKey, StaticVariables.GuestSuffix()), achivementsUnlockedBitFlag);
         PlayerPrefs.Save();
         if (User.LoggedIn())
         {
             if (sendOnline && AudioManager.instance.onlineSlot == 1)
             {
-                IDNETManager.instance.SaveString(key1, highScoreStr);
-                IDNETManager.instance.SaveInt(key2, highStars);
-                IDNETManager.instance.SaveString(key3, overallHighScoreStr);
-                IDNETManager.instance.SaveInt(key4, finishedLevels);
-                IDNETManager.instance.SaveInt(key5, achivementsUnlockedBitFlag);
+                IDNETManager.instance.SaveString(highScoreKey, highScoreStr);
+                IDNETManager.instance.SaveInt(starsKey, highStars);
+                IDNETManager.instance.SaveString(overallHighScoreKey, overallHighScoreStr);
+                IDNETManager.instance.SaveInt(finishedLevelsKey, finishedLevels);
+                IDNETManager.instance.SaveInt(achievementsKey, achivementsUnlockedBitFlag);
             }
         }
     }
@@ -633,8 +633,8 @@ public class GameManager : MonoBehaviour
     public virtual IEnumerator LoadPrefs(bool onlyHigher)
     {
         ulong prevHighScore = highScore;
-        string key1 = RuntimeServices.op_Addition(Application.loadedLevelName, "_highScore");
-        string highScoreStr = PlayerPrefs.GetString(RuntimeServices.op_Addition(key1, StaticVariables.GuestSuffix()));
+        string highScoreKey = RuntimeServices.op_Addition(Application.loadedLevelName, "_highScore");
+        string highScoreStr = PlayerPrefs.GetString(RuntimeServices.op_Addition(highScoreKey, StaticVariables.GuestSuffix()));
         // An empty string means no saved score. Any other text is passed to ulong.Parse.
         if (highScoreStr != string.Empty)
         {
@@ -645,15 +645,15 @@ public class GameManager : MonoBehaviour
             highScore = 0UL;
         }
         int prevHighStars = highStars;
-        string key2 = string.Empty;
-        key2 = RuntimeServices.op_Addition(key2, StaticVariables.currentWorld);
-        key2 = RuntimeServices.op_Addition(key2, "-");
-        key2 = RuntimeServices.op_Addition(key2, StaticVariables.currentLevel);
-        key2 = RuntimeServices.op_Addition(key2, "_stars");
-        highStars = PlayerPrefs.GetInt(RuntimeServices.op_Addition(key2, StaticVariables.GuestSuffix()), 0);
+        string starsKey = string.Empty;
+        starsKey = RuntimeServices.op_Addition(starsKey, StaticVariables.currentWorld);
+        starsKey = RuntimeServices.op_Addition(starsKey, "-");
+        starsKey = RuntimeServices.op_Addition(starsKey, StaticVariables.currentLevel);
+        starsKey = RuntimeServices.op_Addition(starsKey, "_stars");
+        highStars = PlayerPrefs.GetInt(RuntimeServices.op_Addition(starsKey, StaticVariables.GuestSuffix()), 0);
         ulong prevOverallHighScore = overallHighScore;
-        string key3 = "_OverallHighScore";
-        string overallHighScoreStr = PlayerPrefs.GetString(RuntimeServices.op_Addition(key3, StaticVariables.GuestSuffix()));
+        string overallHighScoreKey = "_OverallHighScore";
+        string overallHighScoreStr = PlayerPrefs.GetString(RuntimeServices.op_Addition(overallHighScoreKey, StaticVariables.GuestSuffix()));
         if (overallHighScoreStr != string.Empty)
         {
             overallHighScore = ulong.Parse(overallHighScoreStr);
@@ -663,14 +663,14 @@ public class GameManager : MonoBehaviour
             overallHighScore = 0UL;
         }
         int prevFinishedLevels = finishedLevels;
-        string key4 = "finishedLevels";
-        finishedLevels = PlayerPrefs.GetInt(RuntimeServices.op_Addition(key4, StaticVariables.GuestSuffix()), 0);
-        string key5 = "achivementsUnlockedBitFlag";
-        achivementsUnlockedBitFlag = PlayerPrefs.GetInt(RuntimeServices.op_Addition(key5, StaticVariables.GuestSuffix()), 0);
+        string finishedLevelsKey = "finishedLevels";
+        finishedLevels = PlayerPrefs.GetInt(RuntimeServices.op_Addition(finishedLevelsKey, StaticVariables.GuestSuffix()), 0);
+        string achievementsKey = "achivementsUnlockedBitFlag";
+        achivementsUnlockedBitFlag = PlayerPrefs.GetInt(RuntimeServices.op_Addition(achievementsKey, StaticVariables.GuestSuffix()), 0);
         if (User.LoggedIn() && AudioManager.instance.onlineSlot == 1)
         {
-            IDNETManager.instance.GetString(key1);
-            while (!IDNETManager.instance.KeyToValue(key1, ref highScoreStr))
+            IDNETManager.instance.GetString(highScoreKey);
+            while (!IDNETManager.instance.KeyToValue(highScoreKey, ref highScoreStr))
             {
                 yield return null;
             }
@@ -682,13 +682,13 @@ public class GameManager : MonoBehaviour
             {
                 highScore = 0UL;
             }
-            IDNETManager.instance.GetInt(key2);
-            while (!IDNETManager.instance.KeyToValue(key2, ref highStars))
+            IDNETManager.instance.GetInt(starsKey);
+            while (!IDNETManager.instance.KeyToValue(starsKey, ref highStars))
             {
                 yield return null;
             }
-            IDNETManager.instance.GetString(key3);
-            while (!IDNETManager.instance.KeyToValue(key3, ref overallHighScoreStr))
+            IDNETManager.instance.GetString(overallHighScoreKey);
+            while (!IDNETManager.instance.KeyToValue(overallHighScoreKey, ref overallHighScoreStr))
             {
                 yield return null;
             }
@@ -700,13 +700,13 @@ public class GameManager : MonoBehaviour
             {
                 overallHighScore = 0UL;
             }
-            IDNETManager.instance.GetInt(key4);
-            while (!IDNETManager.instance.KeyToValue(key4, ref finishedLevels))
+            IDNETManager.instance.GetInt(finishedLevelsKey);
+            while (!IDNETManager.instance.KeyToValue(finishedLevelsKey, ref finishedLevels))
             {
                 yield return null;
             }
-            IDNETManager.instance.GetInt(key5);
-            while (!IDNETManager.instance.KeyToValue(key5, ref achivementsUnlockedBitFlag))
+            IDNETManager.instance.GetInt(achievementsKey);
+            while (!IDNETManager.instance.KeyToValue(achievementsKey, ref achivementsUnlockedBitFlag))
             {
                 yield return null;
             }

@@ -37,8 +37,8 @@ public class MenuAfterGame : UnityEngine.MonoBehaviour
 
             if (User.LoggedIn() && (AudioManager.instance.onlineSlot == 1))
             {
-                var NickStyle = new UnityEngine.GUIStyle();
-                NickStyle.fontSize = 30;
+                var nickStyle = new UnityEngine.GUIStyle();
+                nickStyle.fontSize = 30;
 
                 // The name background is drawn first, 60 px above the bottom edge, so the nickname
                 // renders on top of it.
@@ -55,19 +55,19 @@ public class MenuAfterGame : UnityEngine.MonoBehaviour
                     UnityEngine.Screen.width, 50));
                 // The nickname is drawn twice in black and then white. The black copy is shifted 2
                 // px right, and Space(-36) pulls the white copy back over it to form a shadow.
-                NickStyle.normal.textColor = UnityEngine.Color.black;
+                nickStyle.normal.textColor = UnityEngine.Color.black;
                 UnityEngine.GUILayout.BeginHorizontal();
                 UnityEngine.GUILayout.FlexibleSpace();
                 UnityEngine.GUILayout.Space(2);
-                UnityEngine.GUILayout.Label(User.Current.Nickname, NickStyle);
+                UnityEngine.GUILayout.Label(User.Current.Nickname, nickStyle);
                 UnityEngine.GUILayout.FlexibleSpace();
                 UnityEngine.GUILayout.EndHorizontal();
                 UnityEngine.GUILayout.Space(-36);
-                NickStyle.normal.textColor = UnityEngine.Color.white;
+                nickStyle.normal.textColor = UnityEngine.Color.white;
                 UnityEngine.GUILayout.BeginHorizontal();
                 UnityEngine.GUILayout.FlexibleSpace();
                 UnityEngine.GUILayout.Space(0);
-                UnityEngine.GUILayout.Label(User.Current.Nickname, NickStyle);
+                UnityEngine.GUILayout.Label(User.Current.Nickname, nickStyle);
                 UnityEngine.GUILayout.FlexibleSpace();
                 UnityEngine.GUILayout.EndHorizontal();
                 UnityEngine.GUILayout.EndArea();

@@ -31,13 +31,13 @@ public class MenuGamePlayHUD : MonoBehaviour {
 			if(timer > 2)
 				timer = 0;   
 			
-			var num = GameManager.instance.ballsLeft;
+			var ballsLeft = GameManager.instance.ballsLeft;
 			
 			star1.transform.parent.gameObject.SetActive(true);
 			star1.SetActive(true);
 			starBlack3.SetActive(true);
 			// Two balls left shows the second star filled, otherwise its dark version.
-			if(num==2)
+			if(ballsLeft==2)
 				star2.SetActive(true);
 			else
 				starBlack2.SetActive(true);

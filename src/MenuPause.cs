@@ -27,22 +27,22 @@ public class MenuPause : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		Vector3 vector = default(Vector3);
+		Vector3 starPos = default(Vector3);
 		for (int i = 0; i < GameManager.instance.ballsLeft; i++)
 		{
 			// Stars sit on a 960-wide reference layout, 40 units apart starting at 440; on a
 			// 1920-wide screen the first star is at x = 880.
-			vector.x = (float)(440 + 40 * i) / 960f * (float)Screen.width;
-			vector.y = 0.5078125f * (float)Screen.height;
+			starPos.x = (float)(440 + 40 * i) / 960f * (float)Screen.width;
+			starPos.y = 0.5078125f * (float)Screen.height;
 			// Each star is 44 reference units square, centred on its point and scaled by
 			// horizRatio so its size follows screen width.
-			GUI.DrawTexture(new Rect(vector.x - 22f * horizRatio, vector.y - 22f * horizRatio, 44f * horizRatio, 44f * horizRatio), starTexture);
+			GUI.DrawTexture(new Rect(starPos.x - 22f * horizRatio, starPos.y - 22f * horizRatio, 44f * horizRatio, 44f * horizRatio), starTexture);
 		}
 		// The nickname only shows for a logged-in user when the online slot is 1.
 		if (Idnet.User.LoggedIn() && AudioManager.instance.onlineSlot == 1)
 		{
-			GUIStyle gUIStyle = new GUIStyle();
-			gUIStyle.fontSize = 30;
+			GUIStyle nickStyle = new GUIStyle();
+			nickStyle.fontSize = 30;
 			GUILayout.BeginArea(new Rect(0f, Screen.height - 60, Screen.width, 50));
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
@@ -53,19 +53,19 @@ public class MenuPause : MonoBehaviour
 			// The nickname is drawn twice in the same area: first in black, then in white after
 			// moving back 36 units, so the black copy is offset by 2 and reads as a shadow.
 			GUILayout.BeginArea(new Rect(0f, Screen.height - 50, Screen.width, 50));
-			gUIStyle.normal.textColor = Color.black;
+			nickStyle.normal.textColor = Color.black;
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			GUILayout.Space(2f);
-			GUILayout.Label(Idnet.User.Current.Nickname, gUIStyle);
+			GUILayout.Label(Idnet.User.Current.Nickname, nickStyle);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.Space(-36f);
-			gUIStyle.normal.textColor = Color.white;
+			nickStyle.normal.textColor = Color.white;
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			GUILayout.Space(0f);
-			GUILayout.Label(Idnet.User.Current.Nickname, gUIStyle);
+			GUILayout.Label(Idnet.User.Current.Nickname, nickStyle);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.EndArea();

@@ -12,9 +12,9 @@ void Awake()
 void Update()
 {
 	// Maps publicRotationDelta from −1..1 onto x positions 0..1, e.g. 0 gives 0.5.
-	float rangeXX = 0.5f + GameManager.instance.publicRotationDelta * 0.5f;
+	float iconX = 0.5f + GameManager.instance.publicRotationDelta * 0.5f;
 	Vector3 tempPos = iconTransform.position;
-	tempPos.x = rangeXX;
+	tempPos.x = iconX;
 	iconTransform.position = tempPos;
 }
 }
