@@ -478,7 +478,7 @@ public class GameManager : MonoBehaviour
         {
             currentSPT = 0;
         }
-        ((TextMesh) scorePointTexts[currentSPT].GetComponent(typeof(TextMesh))).text = str;
+        scorePointTexts[currentSPT].GetComponent<TextMesh>().text = str;
         scorePointTexts[currentSPT].transform.position = position;
         scorePointTexts[currentSPT].GetComponent<Renderer>().material.color= color;
         scorePointTexts[currentSPT].active = true;
@@ -901,7 +901,6 @@ public class GameManager : MonoBehaviour
     private void CameraDeviationService()
     {
         float cameraSpeed;
-        cameraSpeed = default(float);
         if (cameraRotationDelta != 0 && !(Mathf.Abs(cameraRotationDelta) >= 0.8f))
         {
             cameraRotationDelta = 0;
@@ -1009,7 +1008,7 @@ public class GameManager : MonoBehaviour
                 if (ballsLeft > 0 && BallHelper.counter == 0)
                 {
                     BallRespawn();
-                    ((MenuGamePlayHUD) menuGamePlayHUD.GetComponent(typeof(MenuGamePlayHUD))).timer = 0.1f;
+                    menuGamePlayHUD.GetComponent<MenuGamePlayHUD>().timer = 0.1f;
                 }
             }
         }

@@ -141,7 +141,6 @@ public void AddLightmaps()
 	// unaffected.
 	while (i < LightmapSettings.lightmaps.Length)
 	{
-		tempLightmap = new LightmapData();
 		tempLightmap = LightmapSettings.lightmaps[i];
 		dynamicLightmapsTab.Add(tempLightmap);
 		i++;

@@ -32,8 +32,8 @@ public class MenuPause : MonoBehaviour
 		{
 			// Stars sit on a 960-wide reference layout, 40 units apart starting at 440; on a
 			// 1920-wide screen the first star is at x = 880.
-			starPos.x = (float)(440 + 40 * i) / 960f * (float)Screen.width;
-			starPos.y = 0.5078125f * (float)Screen.height;
+			starPos.x = (440 + 40 * i) / 960f * Screen.width;
+			starPos.y = 0.5078125f * Screen.height;
 			// Each star is 44 reference units square, centred on its point and scaled by
 			// horizRatio so its size follows screen width.
 			GUI.DrawTexture(new Rect(starPos.x - 22f * horizRatio, starPos.y - 22f * horizRatio, 44f * horizRatio, 44f * horizRatio), starTexture);
@@ -82,7 +82,7 @@ public class MenuPause : MonoBehaviour
 	public virtual void Update()
 	{
 		// horizRatio is refreshed every frame, so OnGUI scaling follows window resizes.
-		horizRatio = (float)Screen.width / StaticVariables.BASE_WIDTH;
+		horizRatio = Screen.width / StaticVariables.BASE_WIDTH;
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
 			// With no overlay and no achievement popup, every child is shown, popups included; the
@@ -117,11 +117,11 @@ public class MenuPause : MonoBehaviour
 			{
 				// The two logo references may be unset, so they are checked first; the circles and
 				// moreGamesObjects are not checked and must be assigned.
-				if ((bool)staticY8Logo)
+				if (staticY8Logo)
 				{
 					staticY8Logo.active = true;
 				}
-				if ((bool)dynamicY8Logo)
+				if (dynamicY8Logo)
 				{
 					dynamicY8Logo.active = false;
 				}
@@ -134,11 +134,11 @@ public class MenuPause : MonoBehaviour
 			}
 			else
 			{
-				if ((bool)staticY8Logo)
+				if (staticY8Logo)
 				{
 					staticY8Logo.active = false;
 				}
-				if ((bool)dynamicY8Logo)
+				if (dynamicY8Logo)
 				{
 					dynamicY8Logo.active = true;
 				}

@@ -26,7 +26,7 @@ public class Pause : MonoBehaviour
 	{
 		// Pausing is refused while a GameManager exists and startTimer has not passed 1, so the
 		// countdown cannot be paused.
-		if ((bool)GameManager.instance && !(GameManager.instance.startTimer > 1f))
+		if (GameManager.instance && !(GameManager.instance.startTimer > 1f))
 		{
 			return;
 		}
@@ -36,7 +36,7 @@ public class Pause : MonoBehaviour
 		menuToLoad.SetActiveRecursively(true);
 		Time.timeScale = 0f;
 		// Clears the countdown label so it does not remain on screen over the pause menu.
-		if ((bool)GameManager.instance)
+		if (GameManager.instance)
 		{
 			GameManager.instance.labelCountdown.text = string.Empty;
 		}
@@ -51,7 +51,7 @@ public class Pause : MonoBehaviour
 
 	public virtual IEnumerator OnApplicationPause(bool pause)
 	{
-		if (pause && (bool)GameManager.instance && !(Time.timeScale <= 0f))
+		if (pause && GameManager.instance && !(Time.timeScale <= 0f))
 		{
 			// Waits one frame before pausing.
 			yield return null;
@@ -61,7 +61,7 @@ public class Pause : MonoBehaviour
 
 	public virtual void OnApplicationFocus(bool focus)
 	{
-		if (!focus && (bool)GameManager.instance && !(Time.timeScale <= 0f))
+		if (!focus && GameManager.instance && !(Time.timeScale <= 0f))
 		{
 			PauseOn();
 		}

@@ -12,12 +12,11 @@ void OnCollisionEnter(Collision collision){
 	Vector3 relativePoint = Vector3.zero;
 	float x = 0;
 	ContactPoint[] contacts = collision.contacts;
-	int i = 0;
 	// Only the first contact point runs the response, so a collision with two contacts scores,
 	// plays sound and counts the bounce once.
-	if (i < contacts.Length)
+	if (contacts.Length > 0)
 	{
-		ContactPoint point = contacts[i];
+		ContactPoint point = contacts[0];
 		if (collision.gameObject.name == "Ball")
 		{
 			GameManager.instance.bounceShipCount = GameManager.instance.bounceShipCount + 1;
