@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Wraps one pooled ball, tracks its delayed deactivation and keeps a shared count of live balls.

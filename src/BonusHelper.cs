@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// One timed power-up; its timer also marks it active, since 0 means off and 0.1 or more means

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Generic GUI button: hover scaling, press tint, and on release optionally sends a message, swaps

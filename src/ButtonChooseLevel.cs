@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ButtonChooseLevel : MonoBehaviour
@@ -19,9 +17,9 @@ public class ButtonChooseLevel : MonoBehaviour
 			StaticVariables.currentLevel = int.Parse(levelNumber);
 			string levelName = string.Empty;
 			// Scene names follow "world-level", e.g. world 2 and level 5 load scene "2-5".
-			levelName = RuntimeServices.op_Addition(levelName, (object)StaticVariables.currentWorld);
-			levelName = RuntimeServices.op_Addition(levelName, "-");
-			levelName = RuntimeServices.op_Addition(levelName, (object)StaticVariables.currentLevel);
+			levelName += StaticVariables.currentWorld;
+			levelName += "-";
+			levelName += StaticVariables.currentLevel;
 			Application.LoadLevel(levelName);
 		}
 	}

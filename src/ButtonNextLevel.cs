@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ButtonNextLevel : MonoBehaviour

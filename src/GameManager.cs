@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 using Idnet;
@@ -454,15 +453,15 @@ public class GameManager : MonoBehaviour
     {
         if (AudioManager.instance.onlineSlot == 1)
         {
-            Debug.Log(RuntimeServices.op_Addition("achivementsUnlockedBitFlag: ", achivementsUnlockedBitFlag));
+            Debug.Log("achivementsUnlockedBitFlag: " + achivementsUnlockedBitFlag);
             if ((achivementsUnlockedBitFlag & flagBit) == 0)
             {
                 IDNETManager.instance.UnlockAchievement(name, key);
                 achivementsUnlockedBitFlag |= flagBit;
                 SavePrefs();
-                unlockedAchStr = RuntimeServices.op_Addition(unlockedAchStr, "- ");
-                unlockedAchStr = RuntimeServices.op_Addition(unlockedAchStr, name);
-                unlockedAchStr = RuntimeServices.op_Addition(unlockedAchStr, "\n");
+                unlockedAchStr += "- ";
+                unlockedAchStr += name;
+                unlockedAchStr += "\n";
             }
         }
     }
@@ -550,14 +549,14 @@ public class GameManager : MonoBehaviour
             levelToOpen = StaticVariables.currentLevel + 1;
         }
         string key = string.Empty;
-        key = RuntimeServices.op_Addition(key, worldNumber);
-        key = RuntimeServices.op_Addition(key, "_openLevels");
-        int openLevels = PlayerPrefs.GetInt(RuntimeServices.op_Addition(key, StaticVariables.GuestSuffix()), 1);
+        key += worldNumber;
+        key += "_openLevels";
+        int openLevels = PlayerPrefs.GetInt(key + StaticVariables.GuestSuffix(), 1);
         // finishedLevels goes up only when this win opens a level that was not open before.
         // Replaying a level does not count it again.
         if (openLevels < levelToOpen)
         {
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(key, StaticVariables.GuestSuffix()), levelToOpen);
+            PlayerPrefs.SetInt(key + StaticVariables.GuestSuffix(), levelToOpen);
             finishedLevels++;
             SavePrefs();
             if (finishedLevels == 1)
@@ -594,22 +593,22 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public virtual void SavePrefs(bool sendOnline)
     {
-        string highScoreKey = RuntimeServices.op_Addition(Application.loadedLevelName, "_highScore");
+        string highScoreKey = Application.loadedLevelName + "_highScore";
         string highScoreStr = highScore.ToString();
-        PlayerPrefs.SetString(RuntimeServices.op_Addition(highScoreKey, StaticVariables.GuestSuffix()), highScoreStr);
+        PlayerPrefs.SetString(highScoreKey + StaticVariables.GuestSuffix(), highScoreStr);
         string starsKey = string.Empty;
-        starsKey = RuntimeServices.op_Addition(starsKey, StaticVariables.currentWorld);
-        starsKey = RuntimeServices.op_Addition(starsKey, "-");
-        starsKey = RuntimeServices.op_Addition(starsKey, StaticVariables.currentLevel);
-        starsKey = RuntimeServices.op_Addition(starsKey, "_stars");
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition(starsKey, StaticVariables.GuestSuffix()), highStars);
+        starsKey += StaticVariables.currentWorld;
+        starsKey += "-";
+        starsKey += StaticVariables.currentLevel;
+        starsKey += "_stars";
+        PlayerPrefs.SetInt(starsKey + StaticVariables.GuestSuffix(), highStars);
         string overallHighScoreKey = "_OverallHighScore";
         string overallHighScoreStr = overallHighScore.ToString();
-        PlayerPrefs.SetString(RuntimeServices.op_Addition(overallHighScoreKey, StaticVariables.GuestSuffix()), overallHighScoreStr);
+        PlayerPrefs.SetString(overallHighScoreKey + StaticVariables.GuestSuffix(), overallHighScoreStr);
         string finishedLevelsKey = "finishedLevels";
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition(finishedLevelsKey, StaticVariables.GuestSuffix()), finishedLevels);
+        PlayerPrefs.SetInt(finishedLevelsKey + StaticVariables.GuestSuffix(), finishedLevels);
         string achievementsKey = "achivementsUnlockedBitFlag";
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition(achievementsKey, StaticVariables.GuestSuffix()), achivementsUnlockedBitFlag);
+        PlayerPrefs.SetInt(achievementsKey + StaticVariables.GuestSuffix(), achivementsUnlockedBitFlag);
         PlayerPrefs.Save();
         if (User.LoggedIn())
         {
@@ -633,8 +632,8 @@ public class GameManager : MonoBehaviour
     public virtual IEnumerator LoadPrefs(bool onlyHigher)
     {
         ulong prevHighScore = highScore;
-        string highScoreKey = RuntimeServices.op_Addition(Application.loadedLevelName, "_highScore");
-        string highScoreStr = PlayerPrefs.GetString(RuntimeServices.op_Addition(highScoreKey, StaticVariables.GuestSuffix()));
+        string highScoreKey = Application.loadedLevelName + "_highScore";
+        string highScoreStr = PlayerPrefs.GetString(highScoreKey + StaticVariables.GuestSuffix());
         // An empty string means no saved score. Any other text is passed to ulong.Parse.
         if (highScoreStr != string.Empty)
         {
@@ -646,14 +645,14 @@ public class GameManager : MonoBehaviour
         }
         int prevHighStars = highStars;
         string starsKey = string.Empty;
-        starsKey = RuntimeServices.op_Addition(starsKey, StaticVariables.currentWorld);
-        starsKey = RuntimeServices.op_Addition(starsKey, "-");
-        starsKey = RuntimeServices.op_Addition(starsKey, StaticVariables.currentLevel);
-        starsKey = RuntimeServices.op_Addition(starsKey, "_stars");
-        highStars = PlayerPrefs.GetInt(RuntimeServices.op_Addition(starsKey, StaticVariables.GuestSuffix()), 0);
+        starsKey += StaticVariables.currentWorld;
+        starsKey += "-";
+        starsKey += StaticVariables.currentLevel;
+        starsKey += "_stars";
+        highStars = PlayerPrefs.GetInt(starsKey + StaticVariables.GuestSuffix(), 0);
         ulong prevOverallHighScore = overallHighScore;
         string overallHighScoreKey = "_OverallHighScore";
-        string overallHighScoreStr = PlayerPrefs.GetString(RuntimeServices.op_Addition(overallHighScoreKey, StaticVariables.GuestSuffix()));
+        string overallHighScoreStr = PlayerPrefs.GetString(overallHighScoreKey + StaticVariables.GuestSuffix());
         if (overallHighScoreStr != string.Empty)
         {
             overallHighScore = ulong.Parse(overallHighScoreStr);
@@ -664,9 +663,9 @@ public class GameManager : MonoBehaviour
         }
         int prevFinishedLevels = finishedLevels;
         string finishedLevelsKey = "finishedLevels";
-        finishedLevels = PlayerPrefs.GetInt(RuntimeServices.op_Addition(finishedLevelsKey, StaticVariables.GuestSuffix()), 0);
+        finishedLevels = PlayerPrefs.GetInt(finishedLevelsKey + StaticVariables.GuestSuffix(), 0);
         string achievementsKey = "achivementsUnlockedBitFlag";
-        achivementsUnlockedBitFlag = PlayerPrefs.GetInt(RuntimeServices.op_Addition(achievementsKey, StaticVariables.GuestSuffix()), 0);
+        achivementsUnlockedBitFlag = PlayerPrefs.GetInt(achievementsKey + StaticVariables.GuestSuffix(), 0);
         if (User.LoggedIn() && AudioManager.instance.onlineSlot == 1)
         {
             IDNETManager.instance.GetString(highScoreKey);
@@ -759,9 +758,9 @@ public class GameManager : MonoBehaviour
         else
         {
             string levelToLoad = string.Empty;
-            levelToLoad = RuntimeServices.op_Addition(levelToLoad, worldNumber);
-            levelToLoad = RuntimeServices.op_Addition(levelToLoad, "-");
-            levelToLoad = RuntimeServices.op_Addition(levelToLoad, levelNumber);
+            levelToLoad += worldNumber;
+            levelToLoad += "-";
+            levelToLoad += levelNumber;
             StaticVariables.currentWorld = worldNumber;
             StaticVariables.currentLevel = levelNumber;
             Application.LoadLevel(levelToLoad);
@@ -977,7 +976,7 @@ public class GameManager : MonoBehaviour
                 if (!(balls[i].transform.position.y <= ballMaxHeight))
                 {
                     ballMaxHeight = balls[i].transform.position.y;
-                    Debug.Log(RuntimeServices.op_Addition("ballMaxHeight: ", ballMaxHeight));
+                    Debug.Log("ballMaxHeight: " + ballMaxHeight);
                 }
             }
             balls[i].Service();

@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class LabelHighScoreNumber : UnityEngine.MonoBehaviour
@@ -14,12 +12,12 @@ public class LabelHighScoreNumber : UnityEngine.MonoBehaviour
         string highScoreStr = GameManager.instance.highScore.ToString();
         string numberString = string.Empty;
 
-        for (var i = 0; i < Extensions.get_length(highScoreStr); i++)
+        for (var i = 0; i < highScoreStr.Length; i++)
         {
             // % binds tighter than -, so this computes i - (len % 3).
-            if (i > 0 && ((i - Extensions.get_length(highScoreStr) % 3) % 3 == 0))
-                numberString = RuntimeServices.op_Addition(numberString, " ");
-            numberString = RuntimeServices.op_Addition(numberString, highScoreStr[i]);
+            if (i > 0 && ((i - highScoreStr.Length % 3) % 3 == 0))
+                numberString += " ";
+            numberString += highScoreStr[i];
         }
 
         GetComponent<UnityEngine.GUIText>().text = numberString;

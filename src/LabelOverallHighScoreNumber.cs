@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class LabelOverallHighScoreNumber : UnityEngine.MonoBehaviour
@@ -14,11 +12,11 @@ public class LabelOverallHighScoreNumber : UnityEngine.MonoBehaviour
         string highScoreStr = GameManager.instance.overallHighScore.ToString();
         string numberString = string.Empty;
 
-        for (var i = 0; i < Extensions.get_length(highScoreStr); i++)
+        for (var i = 0; i < highScoreStr.Length; i++)
         {
-            if ((i > 0) && ((i - Extensions.get_length(highScoreStr) % 3) % 3 == 0))
-                numberString = RuntimeServices.op_Addition(numberString, " ");
-            numberString = RuntimeServices.op_Addition(numberString, highScoreStr[i]);
+            if ((i > 0) && ((i - highScoreStr.Length % 3) % 3 == 0))
+                numberString += " ";
+            numberString += highScoreStr[i];
         }
 
         GetComponent<UnityEngine.GUIText>().text = numberString;

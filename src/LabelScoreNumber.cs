@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class LabelScoreNumber : UnityEngine.MonoBehaviour
@@ -14,12 +12,12 @@ public class LabelScoreNumber : UnityEngine.MonoBehaviour
         string scoreStr = GameManager.instance.score.ToString();
         string numberString = string.Empty;
 
-        int startLength = Extensions.get_length(scoreStr) % 3;
-        for (int i = 0; i < Extensions.get_length(scoreStr); i++)
+        int startLength = scoreStr.Length % 3;
+        for (int i = 0; i < scoreStr.Length; i++)
         {
-            if ((i > 0) && (i - startLength) % 3 == 0) numberString = RuntimeServices.op_Addition(numberString, " ");
+            if ((i > 0) && (i - startLength) % 3 == 0) numberString += " ";
 
-            numberString = RuntimeServices.op_Addition(numberString, scoreStr[i]);
+            numberString += scoreStr[i];
         }
 
         GetComponent<UnityEngine.GUIText>().text = numberString;

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class LabelWorldName : UnityEngine.MonoBehaviour
@@ -12,8 +11,8 @@ public class LabelWorldName : UnityEngine.MonoBehaviour
         if (StaticVariables.currentWorld < 0) return;
 
         string worldName = string.Empty;
-        worldName = RuntimeServices.op_Addition(worldName, "World ");
-        worldName = RuntimeServices.op_Addition(worldName, StaticVariables.currentWorld);
+        worldName += "World ";
+        worldName += StaticVariables.currentWorld;
         GetComponent<UnityEngine.GUIText>().text = worldName;
     }
 

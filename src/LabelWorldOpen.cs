@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -27,17 +26,17 @@ public class LabelWorldOpen : MonoBehaviour
         if (worldNumber < 0) return;
 
         string availableLevelsKeyS = string.Empty;
-        availableLevelsKeyS = RuntimeServices.op_Addition(availableLevelsKeyS, worldNumber);
-        availableLevelsKeyS = RuntimeServices.op_Addition(availableLevelsKeyS, "_openLevels");
+        availableLevelsKeyS += worldNumber;
+        availableLevelsKeyS += "_openLevels";
         // Keys carry the guest suffix, so guest and user progress are stored apart. For world 2,
         // the key is "2_openLevels" plus the suffix.
         int availableLevels =
-            PlayerPrefs.GetInt(RuntimeServices.op_Addition(availableLevelsKeyS, StaticVariables.GuestSuffix()), 1);
+            PlayerPrefs.GetInt(availableLevelsKeyS + StaticVariables.GuestSuffix(), 1);
 
         string labelWorldStr = string.Empty;
-        labelWorldStr = RuntimeServices.op_Addition(labelWorldStr, availableLevels);
-        labelWorldStr = RuntimeServices.op_Addition(labelWorldStr, "/");
-        labelWorldStr = RuntimeServices.op_Addition(labelWorldStr, StaticVariables.levelsPerWorld[worldNumber - 1]);
+        labelWorldStr += availableLevels;
+        labelWorldStr += "/";
+        labelWorldStr += StaticVariables.levelsPerWorld[worldNumber - 1];
         GetComponent<GUIText>().text = labelWorldStr;
 
         var stars = 0;
@@ -47,12 +46,12 @@ public class LabelWorldOpen : MonoBehaviour
         if (availableLevels == StaticVariables.levelsPerWorld[worldNumber - 1])
         {
             string avaLevelsStarKeyS = string.Empty;
-            avaLevelsStarKeyS = RuntimeServices.op_Addition(avaLevelsStarKeyS, worldNumber);
-            avaLevelsStarKeyS = RuntimeServices.op_Addition(avaLevelsStarKeyS, "-");
-            avaLevelsStarKeyS = RuntimeServices.op_Addition(avaLevelsStarKeyS, availableLevels);
-            avaLevelsStarKeyS = RuntimeServices.op_Addition(avaLevelsStarKeyS, "_stars");
+            avaLevelsStarKeyS += worldNumber;
+            avaLevelsStarKeyS += "-";
+            avaLevelsStarKeyS += availableLevels;
+            avaLevelsStarKeyS += "_stars";
 
-            stars = PlayerPrefs.GetInt(RuntimeServices.op_Addition(avaLevelsStarKeyS, StaticVariables.GuestSuffix()));
+            stars = PlayerPrefs.GetInt(avaLevelsStarKeyS + StaticVariables.GuestSuffix());
 
             // Gold means the world's last level earned at least one star. White is used otherwise.
             if (stars > 0)
@@ -83,8 +82,8 @@ public class LabelWorldOpen : MonoBehaviour
                 if (worldNumber < 0) yield break;
 
                 string availableLevelsKeyS = string.Empty;
-                availableLevelsKeyS = RuntimeServices.op_Addition(availableLevelsKeyS, worldNumber);
-                availableLevelsKeyS = RuntimeServices.op_Addition(availableLevelsKeyS, "_openLevels");
+                availableLevelsKeyS += worldNumber;
+                availableLevelsKeyS += "_openLevels";
                 IDNETManager.instance.GetInt(availableLevelsKeyS);
                 // The value is requested, then polled once per frame until it arrives. There is no
                 // timeout, so the coroutine waits indefinitely if no value comes.
@@ -93,27 +92,27 @@ public class LabelWorldOpen : MonoBehaviour
 
                 // The server value is written back to PlayerPrefs, so later offline reads match
                 // it.
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition(availableLevelsKeyS, StaticVariables.GuestSuffix()),
+                PlayerPrefs.SetInt(availableLevelsKeyS + StaticVariables.GuestSuffix(),
                     availableLevels);
 
                 string labelWorldStr = string.Empty;
-                labelWorldStr = RuntimeServices.op_Addition(labelWorldStr, availableLevels);
-                labelWorldStr = RuntimeServices.op_Addition(labelWorldStr, "/");
-                labelWorldStr = RuntimeServices.op_Addition(labelWorldStr, StaticVariables.levelsPerWorld[worldNumber - 1]);
+                labelWorldStr += availableLevels;
+                labelWorldStr += "/";
+                labelWorldStr += StaticVariables.levelsPerWorld[worldNumber - 1];
                 GetComponent<GUIText>().text = labelWorldStr;
 
                 if (availableLevels == StaticVariables.levelsPerWorld[worldNumber - 1])
                 {
                     string avaLevelsStarKeyS = string.Empty;
-                    avaLevelsStarKeyS = RuntimeServices.op_Addition(avaLevelsStarKeyS, worldNumber);
-                    avaLevelsStarKeyS = RuntimeServices.op_Addition(avaLevelsStarKeyS, "-");
-                    avaLevelsStarKeyS = RuntimeServices.op_Addition(avaLevelsStarKeyS, availableLevels);
-                    avaLevelsStarKeyS = RuntimeServices.op_Addition(avaLevelsStarKeyS, "_stars");
+                    avaLevelsStarKeyS += worldNumber;
+                    avaLevelsStarKeyS += "-";
+                    avaLevelsStarKeyS += availableLevels;
+                    avaLevelsStarKeyS += "_stars";
 
                     IDNETManager.instance.GetInt(avaLevelsStarKeyS);
                     while (!IDNETManager.instance.KeyToValue(avaLevelsStarKeyS, ref stars)) yield return null;
 
-                    PlayerPrefs.SetInt(RuntimeServices.op_Addition(avaLevelsStarKeyS, StaticVariables.GuestSuffix()),
+                    PlayerPrefs.SetInt(avaLevelsStarKeyS + StaticVariables.GuestSuffix(),
                         stars);
 
                     if (stars > 0)

@@ -166,7 +166,7 @@ public class StaticVariables : MonoBehaviour
 			// Backslashes are escaped before quotes so the added quote escapes are not doubled;
 			// the URL sits inside single quotes in the script.
 			string safeUrl = (url == null) ? null : url.Replace("\\", "\\\\").Replace("'", "\\'");
-			Application.ExternalEval(RuntimeServices.op_Addition(RuntimeServices.op_Addition("window.open('", safeUrl), "','_top');"));
+			Application.ExternalEval("window.open('" + safeUrl + "','_top');");
 		}
 		else
 		{

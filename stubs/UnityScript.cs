@@ -18,11 +18,6 @@ namespace Boo.Lang.Runtime
 
 namespace UnityScript.Lang
 {
-    public static class Extensions
-    {
-        public static int get_length(string value) { return value.Length; }
-    }
-
     /// <summary>UnityScript's growable untyped array.</summary>
     public class Array
     {
